@@ -335,6 +335,8 @@ namespace Main
                 this.LabelStop.Text = "Error: unable to activate";
             }
             Application.DoEvents();
+            // Mono closes no disabled form.
+            this.Enabled = true;
             this.Close();
         }
 
@@ -355,6 +357,8 @@ namespace Main
                 this.LabelStop.Text = "Error: unable to remove";
             }
             Application.DoEvents();
+            // Mono closes no disabled form.
+            this.Enabled = true;
             this.Close();
         }
 
@@ -364,6 +368,8 @@ namespace Main
             // Full is false, so only the options are saved, and the schedule and the script error
             // stay as they were.
             this.StoreSettings(false);
+            // Mono closes no disabled form.
+            this.Enabled = true;
             this.Close();
         }
 

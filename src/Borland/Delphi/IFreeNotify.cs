@@ -1,5 +1,4 @@
 using System;
-using Borland.Vcl;
 using Borland.Delphi;
 
 namespace Borland.Delphi {

@@ -1,4 +1,3 @@
-using Borland.Vcl;
 using Borland.Delphi;
 using Borland.Delphi.Units;
 

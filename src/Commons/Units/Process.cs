@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
 using Borland.Delphi.Units;
-using Borland.Vcl;
 
 namespace Commons.Units {
 	/// <summary>
@@ -91,5 +90,110 @@ namespace Commons {
 		Normal,
 		Minimized,
 		Maximized,
+	}
+
+	public class TProcessStartInfo {
+		public bool UseShellExecute;
+
+		public string FileName;
+
+		public string Arguments;
+
+		public TProcessWindowStyle WindowStyle;
+	}
+
+	/// <summary>
+	/// ShellExecuteEx's structure. The strings are kept as pointers, so the structure stays
+	/// blittable and the process handle that the call writes comes back.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential)]
+	internal struct TShellExec_Info {
+		public int cbSize;
+		public uint fMask;
+		public IntPtr hwnd;
+		public IntPtr lpVerb;
+		public IntPtr lpFile;
+		public IntPtr lpParameters;
+		public IntPtr lpDirectory;
+		public int nShow;
+		public IntPtr hInstApp;
+		public IntPtr lpIDList;
+		public IntPtr lpClass;
+		public IntPtr hkeyClass;
+		public uint dwHotKey;
+		public IntPtr hIcon;
+		public IntPtr hProcess;
+	}
+
+	/// <summary>
+	/// Starts a program, waits for it and kills it through the CoreDll process calls.
+	/// </summary>
+	public class TProcess : IDisposable {
+		private const uint SEE_MASK_NOCLOSEPROCESS = 0x00000040;
+		private const int WAIT_OBJECT_0 = 0;
+
+		[StructLayout(LayoutKind.Sequential)]
+		public struct TProcessInfo {
+			public IntPtr hProcess;
+			public IntPtr hThread;
+			public int dwProcessID;
+			public int dwThreadID;
+		}
+
+		public TProcessStartInfo StartInfo = new TProcessStartInfo();
+
+		private IntPtr FHandle;
+
+		/// <summary>
+		/// Runs StartInfo: FileName as the image and Arguments as the command line, or through the
+		/// shell when UseShellExecute is set. False when the system call fails.
+		/// </summary>
+		public bool Start() {
+			if (!this.StartInfo.UseShellExecute) {
+				TProcess.TProcessInfo PI;
+				if (Commons.Units.Process.CreateProcess(this.StartInfo.FileName, this.StartInfo.Arguments, IntPtr.Zero, IntPtr.Zero,
+					0, 0, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, out PI) == 0)
+					return false;
+				this.FHandle = PI.hProcess;
+				return true;
+			}
+			TShellExec_Info Info = new TShellExec_Info();
+			Info.cbSize = Marshal.SizeOf(typeof(TShellExec_Info));
+			Info.fMask = SEE_MASK_NOCLOSEPROCESS;
+			Info.lpFile = Marshal.StringToHGlobalAuto(this.StartInfo.FileName);
+			Info.lpParameters = Marshal.StringToHGlobalAuto(this.StartInfo.Arguments);
+			Info.nShow = (int)this.StartInfo.WindowStyle;
+			try {
+				if (Commons.Units.Process.ShellExecuteEx(ref Info) == 0)
+					return false;
+				this.FHandle = Info.hProcess;
+				return true;
+			}
+			finally {
+				Marshal.FreeHGlobal(Info.lpFile);
+				Marshal.FreeHGlobal(Info.lpParameters);
+			}
+		}
+
+		/// <summary>
+		/// True when the process ended within Milliseconds.
+		/// </summary>
+		public bool WaitForExit(int Milliseconds) {
+			return Commons.Units.Process.WaitForSingleObject(this.FHandle, Milliseconds) == WAIT_OBJECT_0;
+		}
+
+		public void Kill() {
+			Commons.Units.Process.TerminateProcess(this.FHandle, 0);
+		}
+
+		public void Free() {
+			TObjectHelper.Free(this);
+		}
+
+		public void Dispose() {
+			if (this.FHandle != IntPtr.Zero)
+				Commons.Units.Process.CloseHandle(this.FHandle);
+			this.FHandle = IntPtr.Zero;
+		}
 	}
 }

@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using Borland.Delphi;
 using Borland.Delphi.Units;
-using Borland.Vcl;
 using Commons.Units;
-using Borland.Vcl.Units;
 using Quavorix.WindowsCE.Units;
 
 namespace Main.Units {

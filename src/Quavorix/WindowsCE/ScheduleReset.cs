@@ -174,6 +174,34 @@ namespace Quavorix.WindowsCE
       return Result;
     }
   }
+  /// <summary>
+  /// Class helper for Form: the members the compact runtime lacks.
+  /// </summary>
+  [TUnitName("Quavorix.WindowsCE.ClassHelpers"), TClassHelper(typeof(Form))]
+  [CLSCompliant(false), ComVisible(false)]
+  public class FormHelper : TClassHelperBase
+  {
+    [SpecialName]
+    [TMethod(32)]
+    public static void set_AutoScaleBaseSize(Form Self, [In] System.Drawing.Size Value)
+    {
+      Self.AutoScaleBaseSize = Value;
+    }
+  }
+  /// <summary>
+  /// Class helper for ComboBox.ObjectCollection: AddRange adds the items one by one, in order.
+  /// </summary>
+  [TUnitName("Quavorix.WindowsCE.ClassHelpers"), TClassHelper(typeof(ComboBox.ObjectCollection))]
+  [CLSCompliant(false), ComVisible(false)]
+  public class ComboBox_ObjectCollectionHelper : TClassHelperBase
+  {
+    [TMethod(32)]
+    public static void AddRange(ComboBox.ObjectCollection Self, [In] Object[] Items)
+    {
+      foreach (Object Item in Items)
+        Self.Add(Item);
+    }
+  }
 }
 namespace Commons
 {

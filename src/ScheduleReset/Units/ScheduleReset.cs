@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Borland.Vcl;
 using Borland.Delphi;
 using Borland.Delphi.Units;
 using Main;
@@ -25,6 +24,13 @@ namespace ScheduleReset.Units {
             TRuntimeHelpersHelper.RunClassConstructor(typeof(Main.Units.Main).TypeHandle);
             TRuntimeHelpersHelper.RunClassConstructor(typeof(Commons.Units.Registry).TypeHandle);
             TRuntimeHelpersHelper.RunClassConstructor(typeof(Commons.Units.Process).TypeHandle);
+        }
+    }
+
+    public sealed class Program {
+        [global::System.STAThread]
+        public static void Main() {
+            ScheduleReset.Run();
         }
     }
 }

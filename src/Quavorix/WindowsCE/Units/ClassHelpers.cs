@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using Borland.Vcl;
 using Borland.Delphi;
 using Borland.Delphi.Units;
 
