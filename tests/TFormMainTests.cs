@@ -102,6 +102,7 @@ namespace ScheduleReset.Tests
             string Path = Script("ok.sh", "exit 0", true);
             Store("ScriptPath", Path);
             TFormMain F = new TFormMain();
+            F.Show();
             Click(Field<CheckBox>(F, "CheckSound"));
             Click(Field<CheckBox>(F, "CheckRunScript"));
             Field<ComboBox>(F, "ComboScriptTimeout").SelectedItem = "120";
@@ -137,6 +138,7 @@ namespace ScheduleReset.Tests
         {
             int Hour = (DateTime.Now.Hour + 12) % 24;
             TFormMain F = new TFormMain();
+            F.Show();
             Field<ComboBox>(F, "ComboHour").SelectedIndex = Hour;
             Field<ComboBox>(F, "ComboMinute").SelectedIndex = 30;
             DateTime Booked = Field<DateTime>(F, "ScheduleDate");
@@ -157,6 +159,7 @@ namespace ScheduleReset.Tests
         {
             Store("SoftResetDateTime", DateTime.Now.AddHours(1).ToString());
             TFormMain F = new TFormMain();
+            F.Show();
             Click(Field<Button>(F, "BtnRemove"));
             Assert.True(F.IsDisposed);
             Assert.Equal("", Stored("SoftResetDateTime"));
