@@ -172,6 +172,7 @@ namespace ScheduleReset.Tests
         [Theory]
         [InlineData(0, 1)]
         [InlineData(-24 * 60 + 1, 2)]
+        [InlineData(-2 * 24 * 60 - 60, 3)]
         public void CountdownBooksTheNextDayAndResets(int LateMinutes, int Days)
         {
             DateTime Booking = Now().AddMinutes(LateMinutes);

@@ -333,6 +333,10 @@ namespace Main
             catch (System.Exception)
             {
                 this.LabelStop.Text = "Error: unable to activate";
+                // The form stays open, so the user sees the error.
+                this.LabelStop.Visible = true;
+                this.Enabled = true;
+                return;
             }
             Application.DoEvents();
             // Mono closes no disabled form.
@@ -355,6 +359,10 @@ namespace Main
             catch (System.Exception)
             {
                 this.LabelStop.Text = "Error: unable to remove";
+                // The form stays open, so the user sees the error.
+                this.LabelStop.Visible = true;
+                this.Enabled = true;
+                return;
             }
             Application.DoEvents();
             // Mono closes no disabled form.
@@ -410,9 +418,9 @@ namespace Main
                 this.ScheduleDate = this.ScheduleDate.AddDays(1);
                 // The first AddDays(1) moves from today's slot to tomorrow's. If the device was
                 // off long enough that the result is still in the past or under two minutes away,
-                // one more day is added. For example, a run that is two days late lands one day
-                // ahead, not in the past.
-                if (this.ScheduleDate < System.DateTime.Now || this.ScheduleDate - System.DateTime.Now < System.TimeSpan.FromMinutes(2))
+                // days are added until it is not. For example, a run that is two days late lands
+                // one day ahead, not in the past.
+                while (this.ScheduleDate < System.DateTime.Now || this.ScheduleDate - System.DateTime.Now < System.TimeSpan.FromMinutes(2))
                     this.ScheduleDate = this.ScheduleDate.AddDays(1);
                 Application.DoEvents();
                 try
