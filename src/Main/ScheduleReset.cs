@@ -673,8 +673,7 @@ namespace Quavorix.WindowsCE
     {
         public static System.Windows.Forms.Timer Create(System.Windows.Forms.Timer Self, System.ComponentModel.IContainer container)
         {
-            System.Windows.Forms.Timer Result = Self;
-            return Result;
+            return Self;
         }
     }
 

@@ -18,11 +18,9 @@ namespace Quavorix.WindowsCE
     [TMethod(32)]
     public static string get_Name(Control Self)
     {
-      string Result = null;
       // The name is never read from the control. The result is whatever the helper returns for
       // this property label.
-      Result = Units.ClassHelpers.NETCFDoesNotSupportReadingStringProperty("Control.Name");
-      return Result;
+      return Units.ClassHelpers.NETCFDoesNotSupportReadingStringProperty("Control.Name");
     }
     /// <summary>
     /// Every setter in this helper discards its value, so a later get does not return what was set.
@@ -36,10 +34,8 @@ namespace Quavorix.WindowsCE
     [TMethod(32)]
     public static int get_TabIndex(Control Self)
     {
-      int Result = 0;
       // Always -1, whatever the control or any earlier SetTabIndex call.
-      Result = -1;
-      return Result;
+      return -1;
     }
     [SpecialName]
     [TMethod(32)]
@@ -50,10 +46,8 @@ namespace Quavorix.WindowsCE
     [TMethod(32)]
     public static bool get_TabStop(Control Self)
     {
-      bool Result = false;
       // Always false, whatever the control or any earlier SetTabStop call.
-      Result = false;
-      return Result;
+      return false;
     }
     [SpecialName]
     [TMethod(32)]
@@ -64,18 +58,14 @@ namespace Quavorix.WindowsCE
     [TMethod(32)]
     public static string get_AccessibleDescription(Control Self)
     {
-      string Result = null;
-      Result = Units.ClassHelpers.NETCFDoesNotSupportReadingStringProperty("Control.AccessibleDescription");
-      return Result;
+      return Units.ClassHelpers.NETCFDoesNotSupportReadingStringProperty("Control.AccessibleDescription");
     }
     [SpecialName]
     [TMethod(32)]
     public static Object get_Tag(Control Self)
     {
-      Object Result = null;
       // Always null, so anything stored with SetTag cannot be read back.
-      Result = null;
-      return Result;
+      return null;
     }
     /// <summary>
     /// SuspendLayout and ResumeLayout do nothing, so callers may pair them or not without effect.
@@ -126,16 +116,12 @@ namespace Quavorix.WindowsCE
     [TMethod(129)]
     public Object GetTag()
     {
-      Object Result = null;
-      Result = get_Tag(this.FInstance as Control);
-      return Result;
+      return get_Tag(this.FInstance as Control);
     }
     [TMethod(129)]
     public string GetAccessibleDescription()
     {
-      string Result = null;
-      Result = get_AccessibleDescription(this.FInstance as Control);
-      return Result;
+      return get_AccessibleDescription(this.FInstance as Control);
     }
     [TMethod(129)]
     public void SetTabStop([In] bool Value)
@@ -145,9 +131,7 @@ namespace Quavorix.WindowsCE
     [TMethod(129)]
     public bool GetTabStop()
     {
-      bool Result = false;
-      Result = get_TabStop(this.FInstance as Control);
-      return Result;
+      return get_TabStop(this.FInstance as Control);
     }
     [TMethod(129)]
     public void SetTabIndex([In] int Value)
@@ -157,9 +141,7 @@ namespace Quavorix.WindowsCE
     [TMethod(129)]
     public int GetTabIndex()
     {
-      int Result = 0;
-      Result = get_TabIndex(this.FInstance as Control);
-      return Result;
+      return get_TabIndex(this.FInstance as Control);
     }
     [TMethod(129)]
     public void SetName([In] string Value)
@@ -169,9 +151,7 @@ namespace Quavorix.WindowsCE
     [TMethod(129)]
     public string GetName()
     {
-      string Result = null;
-      Result = get_Name(this.FInstance as Control);
-      return Result;
+      return get_Name(this.FInstance as Control);
     }
   }
   /// <summary>
@@ -213,30 +193,22 @@ namespace Commons
   {
     public static TRegistryKey ClassesRoot()
     {
-      TRegistryKey Result = null;
       // Each call builds a new key object, so two calls never return the same reference. The four
       // root handles are consecutive values starting at 0x80000000, and their order must stay
       // matched to the names beside them.
-      Result = new TRegistryKey(2147483648, "HKEY_CLASSES_ROOT", true, true);
-      return Result;
+      return new TRegistryKey(2147483648, "HKEY_CLASSES_ROOT", true, true);
     }
     public static TRegistryKey CurrentUser()
     {
-      TRegistryKey Result = null;
-      Result = new TRegistryKey(2147483649, "HKEY_CURRENT_USER", true, true);
-      return Result;
+      return new TRegistryKey(2147483649, "HKEY_CURRENT_USER", true, true);
     }
     public static TRegistryKey LocalMachine()
     {
-      TRegistryKey Result = null;
-      Result = new TRegistryKey(2147483650, "HKEY_LOCAL_MACHINE", true, true);
-      return Result;
+      return new TRegistryKey(2147483650, "HKEY_LOCAL_MACHINE", true, true);
     }
     public static TRegistryKey Users()
     {
-      TRegistryKey Result = null;
-      Result = new TRegistryKey(2147483651, "HKEY_USERS", true, true);
-      return Result;
+      return new TRegistryKey(2147483651, "HKEY_USERS", true, true);
     }
     public void Free()
     {
@@ -312,9 +284,7 @@ namespace Commons
       }
       public virtual Object __n44d8890f883820620ec58307()
       {
-        Object Result = null;
-        Result = new TRegistry();
-        return Result;
+        return new TRegistry();
       }
     }
     public object FieldAddress([In] string AName)
@@ -422,9 +392,7 @@ namespace Main
       }
       public virtual Object __n44d8890f883820620ec58307()
       {
-        Object Result = null;
-        Result = new TNotify();
-        return Result;
+        return new TNotify();
       }
     }
     public object FieldAddress([In] string AName)
@@ -455,7 +423,6 @@ namespace Main
     /// </summary>
     public static byte[] ByteArrayFromDateTime(DateTime DT)
     {
-      byte[] Result = null;
       short word;
       byte[] buf;
       // Each field takes two bytes at an even offset, so field n starts at byte 2*n and the array
@@ -491,8 +458,7 @@ namespace Main
       word = 0 /* Millisecond */;
       buf = BitConverter.GetBytes(word);
       Buffer.BlockCopy(buf, 0, tmp, 14, 2);
-      Result = tmp;
-      return Result;
+      return tmp;
     }
     public void Free()
     {
@@ -561,9 +527,7 @@ namespace Main
       }
       public virtual Object __n44d8890f883820620ec58307()
       {
-        Object Result = null;
-        Result = new TSystemTime();
-        return Result;
+        return new TSystemTime();
       }
     }
     public object FieldAddress([In] string AName)
@@ -602,9 +566,7 @@ namespace Borland
         public static MetaTResourceKeyStringAttribute Instance = new TResourceKeyStringAttribute.MetaTResourceKeyStringAttribute();
         public virtual Object __n44d8890f883820620ec58307()
         {
-          Object Result = null;
-          Result = new TResourceKeyStringAttribute();
-          return Result;
+          return new TResourceKeyStringAttribute();
         }
       }
     }
@@ -631,9 +593,7 @@ namespace Borland
         public static MetaTSubrangeAttribute Instance = new TSubrangeAttribute.MetaTSubrangeAttribute();
         public virtual Object __n44d8890f883820620ec58307()
         {
-          Object Result = null;
-          Result = new TSubrangeAttribute();
-          return Result;
+          return new TSubrangeAttribute();
         }
       }
     }
@@ -660,27 +620,21 @@ namespace Borland
       {
         get
         {
-          int Result = 0;
-          Result = this.FMinValue;
-          return Result;
+          return this.FMinValue;
         }
       }
       public int MaxValue
       {
         get
         {
-          int Result = 0;
-          Result = this.FMaxValue;
-          return Result;
+          return this.FMaxValue;
         }
       }
       public Type BaseType
       {
         get
         {
-          Type Result = null;
-          Result = this.FBaseType;
-          return Result;
+          return this.FBaseType;
         }
       }
       [CLSCompliant(false), ComVisible(false)]
@@ -703,9 +657,7 @@ namespace Borland
           int AMaxValue,
           Type ABaseType)
         {
-          Object Result = null;
-          Result = new TInt32SubrangeAttribute(AMinValue, AMaxValue, ABaseType);
-          return Result;
+          return new TInt32SubrangeAttribute(AMinValue, AMaxValue, ABaseType);
         }
       }
     }
@@ -747,21 +699,15 @@ namespace Main
       }
       public virtual Object __n44d8890f883820620ec58307()
       {
-        Object Result = null;
-        Result = new WinAPIException();
-        return Result;
+        return new WinAPIException();
       }
       public virtual Object __n44d8890f883820620ec58307(string message)
       {
-        Object Result = null;
-        Result = new WinAPIException(message);
-        return Result;
+        return new WinAPIException(message);
       }
       public virtual Object __n44d8890f883820620ec58307(string message, Exception innerException)
       {
-        Object Result = null;
-        Result = new WinAPIException(message, innerException);
-        return Result;
+        return new WinAPIException(message, innerException);
       }
     }
   }

@@ -25,8 +25,7 @@ namespace Quavorix.WindowsCE.Units {
         /// contain that placeholder for the name to appear.
         /// </summary>
         public static string NETCFDoesNotSupportReadingStringProperty([In] string PropertyName) {
-            string ClassHelpers_NETCFDoesNotSupportReadingStringProperty_Result = string.Format(Borland.Delphi.Units.System.GetResourceString(typeof(ClassHelpers), SNETCFDoesNotSupportReadingStringProperty), PropertyName);
-            return ClassHelpers_NETCFDoesNotSupportReadingStringProperty_Result;
+            return string.Format(Borland.Delphi.Units.System.GetResourceString(typeof(ClassHelpers), SNETCFDoesNotSupportReadingStringProperty), PropertyName);
         }
 
         /// <summary>
