@@ -386,7 +386,7 @@ namespace Main
             this.LabelReset.Text = System.String.Format("Resetting in {0} sec", this.CountDown);
             // The sound plays once, on the first tick (CountDown starts at 20). When the last
             // script failed, it plays again at 19 as an extra warning.
-            if (this.Sound == true && this.CountDown == 20)
+            if (this.Sound && this.CountDown == 20)
                 Main.Units.Main.PlaySound(this.SoundFilePath, System.IntPtr.Zero, SND_FILENAME | SND_NOWAIT | SND_ASYNC);
             // The script-problem label is only set on the first tick. Later ticks keep the text
             // already shown.
@@ -401,7 +401,7 @@ namespace Main
                         this.LabelScriptProblem.Text = "Timeout on last Script execution";
                 }
                 else
-                    if (this.CountDown == 19 && this.Sound == true)
+                    if (this.CountDown == 19 && this.Sound)
                         Main.Units.Main.PlaySound(this.SoundFilePath, System.IntPtr.Zero, SND_FILENAME | SND_NOWAIT | SND_ASYNC);
             }
             else
@@ -434,13 +434,13 @@ namespace Main
                 if (this.RunScript)
                 {
                     System.TimeSpan timeout = this.ScriptTimeout;
-                    bool error = false;
-                    bool flag = false;
-                    this.DoRunScript(out error, out flag, ref timeout);
+                    bool error;
+                    bool timedOut;
+                    this.DoRunScript(out error, out timedOut, ref timeout);
                     if (error)
                         this.ScriptError = 2;
                     else
-                        if (flag)
+                        if (timedOut)
                             this.ScriptError = 1;
                 }
                 // ScriptError is saved here so the next countdown can show the outcome of this
@@ -490,13 +490,13 @@ namespace Main
         {
             this.Enabled = false;
             System.TimeSpan time = this.ScriptTimeout;
-            bool error = false;
-            bool flag = false;
-            this.DoRunScript(out error, out flag, ref time);
+            bool error;
+            bool timedOut;
+            this.DoRunScript(out error, out timedOut, ref time);
             if (error)
                 System.Windows.Forms.MessageBox.Show("Script execution error", this.Text);
             else
-                if (flag)
+                if (timedOut)
                     System.Windows.Forms.MessageBox.Show("Script execution timeout", this.Text);
                 else
                     System.Windows.Forms.MessageBox.Show(System.String.Format("Script completed in {0} sec", time.TotalSeconds), this.Text);
@@ -545,8 +545,8 @@ namespace Main
             try
             {
                 this.SoundFilePath = System.Convert.ToString(Registry.GetValue("SoundFilePath", "\\Windows\\Voicbeep.wav"));
-                this.Sound = System.Convert.ToUInt32(Registry.GetValue("Sound", 1u)) != 0 ? true : false;
-                this.RunScript = System.Convert.ToUInt32(Registry.GetValue("RunScript", 0u)) != 0 ? true : false;
+                this.Sound = System.Convert.ToUInt32(Registry.GetValue("Sound", 1u)) != 0;
+                this.RunScript = System.Convert.ToUInt32(Registry.GetValue("RunScript", 0u)) != 0;
                 this.ScriptPath = System.Convert.ToString(Registry.GetValue("ScriptPath", ""));
                 this.ScriptAppPath = System.Convert.ToString(Registry.GetValue("ScriptAppPath", ""));
                 this.ScriptAppArgs = System.Convert.ToString(Registry.GetValue("ScriptAppArgs", ""));
