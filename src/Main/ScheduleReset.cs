@@ -53,13 +53,13 @@ namespace Main
             {
                 ComboHour.Items.Add(i.ToString() + " ");
                 i++;
-            } while (!(i == 24));
+            } while (i != 24);
             i = 0;
             do
             {
                 ComboMinute.Items.Add(i.ToString() + " ");
                 i++;
-            } while (!(i == 60));
+            } while (i != 60);
             ComboHour.SelectedIndex = ScheduleTime.Hour;
             ComboMinute.SelectedIndex = ScheduleTime.Minute;
             // The timeout combo holds text items. The stored value is matched as whole seconds,
